@@ -16,7 +16,6 @@ public class LevelScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		bool yes = true;
 		GameData.CurrentLevelTime += Time.deltaTime;
 
 		if (goals.All (g => g.Activated)) {
@@ -33,7 +32,7 @@ public class LevelScript : MonoBehaviour {
 			Transitions.FadeToScene (2, LevelList.Menu);
 		}
 		if (input.Mute) {
-			GameData.MuteSound ^= yes;
+			GameData.MuteSound = !GameData.MuteSound;
 			MusicScript.MusicPlayer.Mute = GameData.MuteSound;
 			GameData.Save ();
 		}

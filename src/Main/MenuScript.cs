@@ -84,14 +84,12 @@ public class MenuScript : MonoBehaviour {
 
 		addButton ("Fullscreen Button", "Toggle fullscreen",
 		           () => {
-			bool yes = true;
-			Screen.fullScreen ^= yes;
+			Screen.fullScreen = !Screen.fullScreen;
 		});
 
 		addButton ("Mute Button", "Toggle sound",
 		           () => {
-			bool yes = true;
-			GameData.MuteSound ^= yes;
+			GameData.MuteSound = !GameData.MuteSound;
 			MusicScript.MusicPlayer.Mute = GameData.MuteSound;
 			GameData.Save ();
 		});
