@@ -35,46 +35,46 @@ public class GoalScript : MonoBehaviour {
 		float h = hue * 6f;
 		int i = (int)h;
 		float f = h - i;
-		float q = value * (1 - saturation);
-		float p = value * (1 - saturation * f);
+		float p = value * (1 - saturation);
+		float q = value * (1 - saturation * f);
 		float t = value * (1 - saturation * (1 - f));
 
 		switch (i + 1) {
 			case 0:
 			case 6:
 				color.r = value;
-				color.g = q;
-				color.b = p;
+				color.g = p;
+				color.b = q;
 				break;
 
 			case 1:
 			case 7:
 				color.r = value;
 				color.g = t;
-				color.b = q;
+				color.b = p;
 				break;
 
 			case 2:
-				color.r = p;
+				color.r = q;
 				color.g = value;
-				color.b = q;
+				color.b = p;
 				break;
 
 			case 3:
-				color.r = q;
+				color.r = p;
 				color.g = value;
 				color.b = t;
 				break;
 
 			case 4:
-				color.r = q;
-				color.g = p;
+				color.r = p;
+				color.g = q;
 				color.b = value;
 				break;
 
 			case 5:
 				color.r = t;
-				color.g = q;
+				color.g = p;
 				color.b = value;
 				break;
 		}
